@@ -1,0 +1,29 @@
+using UnityEngine;
+
+public class selfDestruct : MonoBehaviour {
+
+	// Use this for initialization
+	void Start () {
+	
+	}
+
+	void OnTriggerEnter2D(Collider2D col) {
+		if (col.transform.name.Equals ("dropfall-pos")) {
+			Destroy (this.gameObject);
+		}
+		
+		if (col.transform.name.Equals ("1")) {
+			int temp = PlayerPrefs.GetInt ("drops") + 1;
+			PlayerPrefs.SetInt ("drops", temp);
+			if (PlayerPrefs.GetInt ("drops") == 30 && PlayerPrefs.GetInt ("Jhag") > 1) {
+				int x = PlayerPrefs.GetInt ("Jhag");
+				GameObject.Find ("" + x).renderer.enabled = false;
+				x = x - 1;
+				PlayerPrefs.SetInt ("Jhag", x);
+				GameObject.Find ("" + x).renderer.enabled = true;
+				PlayerPrefs.SetInt ("drops", 0);
+				Debug.Log ("Jhag: " + PlayerPrefs.GetInt ("Jhag"));
+			}
+		}
+	}
+}
