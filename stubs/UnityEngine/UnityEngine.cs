@@ -324,7 +324,7 @@ namespace UnityEngine
             foreach (var script in scripts) script.Send("FixedUpdate");
             foreach (var script in scripts) script.Send("Update");
 
-            foreach (var body in scene.Select(o => o.GetComponent<Rigidbody2D>()).Where(b => b != null).ToList())
+            foreach (var body in scene.Select(o => o.GetComponent<Rigidbody2D>()).Where(b => b != null))
             {
                 body.velocity.y -= 9.81f * body.gravityScale * Time.deltaTime;
                 body.transform.position.y += body.velocity.y * Time.deltaTime;
