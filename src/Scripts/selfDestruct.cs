@@ -13,8 +13,7 @@ public class selfDestruct : MonoBehaviour {
 		}
 		
 		if (col.transform.name.Equals ("1")) {
-			int temp = PlayerPrefs.GetInt ("drops") + 1;
-			PlayerPrefs.SetInt ("drops", temp);
+			PlayerPrefs.SetInt ("drops", PlayerPrefs.GetInt ("drops") + 1);
 			if (PlayerPrefs.GetInt ("drops") == 30 && PlayerPrefs.GetInt ("Jhag") > 1) {
 				int x = PlayerPrefs.GetInt ("Jhag");
 				GameObject.Find ("" + x).renderer.enabled = false;

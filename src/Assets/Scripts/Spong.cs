@@ -44,8 +44,7 @@ public class Spong : MonoBehaviour {
 		if(col.transform.name.Equals("1")){
 			if(Jhag < 11){
 				GameObject.Find(""+Jhag).renderer.enabled = true;
-				int temp = Jhag-1;
-				GameObject.Find(""+temp).renderer.enabled = false;
+				GameObject.Find(""+(Jhag-1)).renderer.enabled = false;
 			Jhag ++;
 			}
 			else {
