@@ -15,11 +15,11 @@ public class selfDestruct : MonoBehaviour {
 		if (col.transform.name.Equals ("1")) {
 			PlayerPrefs.SetInt ("drops", PlayerPrefs.GetInt ("drops") + 1);
 			if (PlayerPrefs.GetInt ("drops") == 30 && PlayerPrefs.GetInt ("Jhag") > 1) {
-				int x = PlayerPrefs.GetInt ("Jhag");
-				GameObject.Find ("" + x).renderer.enabled = false;
-				x = x - 1;
-				PlayerPrefs.SetInt ("Jhag", x);
-				GameObject.Find ("" + x).renderer.enabled = true;
+				int jhag = PlayerPrefs.GetInt ("Jhag");
+				GameObject.Find ("" + jhag).renderer.enabled = false;
+				jhag = jhag - 1;
+				PlayerPrefs.SetInt ("Jhag", jhag);
+				GameObject.Find ("" + jhag).renderer.enabled = true;
 				PlayerPrefs.SetInt ("drops", 0);
 				Debug.Log ("Jhag: " + PlayerPrefs.GetInt ("Jhag"));
 			}
